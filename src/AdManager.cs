@@ -108,12 +108,12 @@ public class AdManager : MonoBehaviour {
 		if (DEBUG_ADS_FORCE_SHOW) {
 			DebugPanel.ShowDevAlert ("DEBUG_ADS_FORCE_SHOW");
 		}
+		InitAds ();
+
 		//Init initial variables:
 		lastAdTime = DateTime.UtcNow.AddMinutes (AD_INITIAL_DELAY_MINUTES - AD_DELAY_MINUTES);
 		if (Application.isEditor)
 			lastAdTime = lastAdTime.AddMinutes (-5);
-
-		InitAds ();
 	}
 
 
@@ -528,10 +528,11 @@ public class AdManager : MonoBehaviour {
 
 		Slimer.Instance.DisableSlimeGraphics ();
 		isPlayingAd = true;
+		// The music track is captured before the fade-out below, so it can be restored when
+		// the ad ends.
+		string musicTrackId = MusicManager.Instance.TrackId;
 		readyNet.Show (adType, delegate(ShowResult res) {
-			// The music track is captured before the fade-out below, so it can be restored when
-			// the ad ends.
-			HandleAdResult(flow, res, readyNet, actionOk, actionError, actionSkip, MusicManager.Instance.TrackId);
+			HandleAdResult(flow, res, readyNet, actionOk, actionError, actionSkip, musicTrackId);
 		});
 		AdShowEvent (flow, readyNet);
 
