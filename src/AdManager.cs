@@ -345,7 +345,7 @@ public class AdManager : MonoBehaviour {
 		// Allows one rewarded ad per period / count minutes, with unused time capped at one full
 		// period. Example: 20 minutes and 2 ads gives 10 minutes per ad; after a long gap the
 		// stored time moves forward by 10 from (now - 20), so one more ad is allowed right away.
-		if ((dtNow - dtLastAd).TotalMinutes > AD_REWARDED_PERIOD_MINUTES / AD_REWARDED_PER_PERIOD) {
+		if ((dtNow - dtLastAd).TotalMinutes >= AD_REWARDED_PERIOD_MINUTES / AD_REWARDED_PER_PERIOD) {
 			if (modifyCounters) {
 				dtLastAd = dtLastAd.AddMinutes (AD_REWARDED_PERIOD_MINUTES / AD_REWARDED_PER_PERIOD);
 				GameUtils.SetPrefsDate ("AdRewardedLastTime", dtLastAd);
