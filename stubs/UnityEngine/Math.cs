@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the value types and maths (Vector2, Vector3,
 // Quaternion, Color, Rect, Mathf, Random).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -25,7 +24,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y); }
 	}
 
 	public struct Vector3
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -46,7 +43,6 @@ namespace UnityEngine
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -71,29 +67,9 @@ namespace UnityEngine
 				(float)(cy * cx * cz + sy * sx * sz));
 		}
 
-		/// <summary>The Euler angles (degrees, 0 to 360) that Euler turns back into this rotation.</summary>
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double sinX = Math.Max(-1, Math.Min(1, 2 * (w * x - y * z)));
-				double ax = Math.Asin(sinX);
-				double ay = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-				double az = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-				return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-			}
-		}
-
-		static float Degrees(double radians)
-		{
-			float d = (float)(radians * 180 / Math.PI) % 360;
-			return d < 0 ? d + 360 : d;
-		}
-
 		// The same rotation (q and -q alike), within Unity's tolerance.
 		public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 1 - 1e-6f; }
 		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w); }
 	}
 
 	public struct Color
@@ -108,7 +84,6 @@ namespace UnityEngine
 
 		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
 	public struct Rect
@@ -118,21 +93,16 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
 		public static Rect zero { get { return new Rect(0, 0, 0, 0); } }
-		public float xMin { get { return x; } }
 		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
 		public float yMax { get { return y + height; } }
-		public Vector2 size { get { return new Vector2(width, height); } }
 
 		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
@@ -149,8 +119,5 @@ namespace UnityEngine
 		static readonly System.Random random = new System.Random();
 
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-
-		/// <summary>max is exclusive.</summary>
-		public static int Range(int min, int max) { return random.Next(min, max); }
 	}
 }
