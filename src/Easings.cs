@@ -15,7 +15,7 @@ public static class Easings
 	/// </summary>
 	public static float Apply(float from, float to, float t, float duration, EaseFunc f = EaseFunc.Linear)
 	{
-		float p = Mathf.Clamp(t, 0, duration) / duration;
+		float p = (duration > 0) ? Mathf.Clamp(t, 0, duration) / duration : 1;
 		switch (f)
 		{
 		case EaseFunc.CubicEaseIn:

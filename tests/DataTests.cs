@@ -192,5 +192,12 @@ public class DataTests : GameTest
 		Assert.Equal(0f, theme.volume);
 		Assert.False(theme.isPlaying);
 		Assert.Equal("", music.TrackId);
+
+		music.FadeTo("theme", 0, 0);
+		Frames(0.1f);
+		Assert.Equal(1f, theme.volume);
+		music.FadeTo(string.Empty, 0, 0);
+		Frames(0.1f);
+		Assert.Equal(0f, theme.volume);
 	}
 }
