@@ -109,7 +109,7 @@ public class ChallengeData
                 Debug.LogError(string.Format("Error in Level <{0}> : answer deco {1} is not in options", levelName, decoAnswer));
                 errors++;
             }
-            else if (CreateData.Instance.allDecos[decoAnswer].childSingleColor && HasDecoColorOptions)
+            else if (CreateData.Instance.allDecos.ContainsKey(decoAnswer) && CreateData.Instance.allDecos[decoAnswer].childSingleColor && HasDecoColorOptions)
             {
                 Debug.LogError(string.Format("Error in Level <{0}> : Deco {1} cannot have deco colors (marked as single color).", levelName, decoAnswer));
             }
@@ -148,7 +148,7 @@ public class ChallengeData
             else
             {
                 // As with Deco1, this single-colour conflict is logged but not counted.
-                if (CreateData.Instance.allDecos[decoAnswer2].childSingleColor && HasDecoColorOptions2)
+                if (CreateData.Instance.allDecos.ContainsKey(decoAnswer2) && CreateData.Instance.allDecos[decoAnswer2].childSingleColor && HasDecoColorOptions2)
                 {
                     Debug.LogError(string.Format("Error in Level <{0}> : Deco2 {1} cannot have deco colors (marked as single color).",levelName, decoAnswer2));
                 }

@@ -119,6 +119,8 @@ public class QuestTests : GameTest
 			decoColorOptions2 = { "Red" }, decoColorAnswer2 = "Gold" };
 		Assert.Equal(12, level.Verify());
 		Assert.Equal(0, new ChallengeData { protoAnswer = "Slush", decoAnswer = "Slush" }.Verify());
+		// A misspelt deco answer that is also among its options counts as an invalid deco.
+		Assert.Equal(2, new ChallengeData { decoOptions = { "Strs" }, decoAnswer = "Strs", decoOptions2 = { "Shels" }, decoAnswer2 = "Shels" }.Verify());
 	}
 
 	[Fact]
