@@ -416,10 +416,9 @@ public class AdManager : MonoBehaviour {
 		for (int i = 0; i < networks.Count; i++) {
 			randProb[i] = FirebaseHelper.GetFloat ("AdProb_" + networks[i].GetName(), 100f);
 		}
-		for (int i = 1; i < networks.Count; i++) { //Only folks with probabilities in their favor:
-			// Weighted pick starts at index 1, so networks[0] is never chosen by the roll and is
-			// reached only through the fallback loop below. Example: roll 130 with probs 100 and
-			// 100 skips the first (130 > 100, roll drops to 30) and picks the second.
+		for (int i = 0; i < networks.Count; i++) { //Only folks with probabilities in their favor:
+			// Weighted pick in list order. Example: roll 30 with probs 20 and 100 skips the first
+			// (30 > 20, roll drops to 10) and picks the second.
 			if (randProb[i] > 0 && randRoll <= randProb[i]) { //Found net for roll.
 				if (networks [i].IsReady (adType))
 					readyNet = networks [i];

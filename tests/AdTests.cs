@@ -95,6 +95,7 @@ public class AdTests : GameTest
 	{
 		RemoteSettings.Set("AD_REWARDED_PER_PERIOD", 10);
 		MainScene scene = Scene();
+		FirebaseHelper.values["AdProb_UnityAds"] = 0;
 		FirebaseHelper.values["AdProb_Admob"] = 0;
 		FirebaseHelper.values["AdProb_IronSource"] = 100;
 
@@ -115,22 +116,22 @@ public class AdTests : GameTest
 		float bottom = scene.bottomPanel.offsetMin.y;
 
 		Assert.True(scene.ads.ShowIfAvailable(AdFlow.PlaySlime));
-		Assert.Contains("AdShow {placement=Banner, flow=PlaySlime, network=Admob}", Log);
+		Assert.Contains("AdShow {placement=Banner, flow=PlaySlime, network=UnityAds}", Log);
 		Assert.Equal(StandInAdNetwork.BANNER_HEIGHT, AdManager.BannerHeight);
 		Assert.Equal(bottom + StandInAdNetwork.BANNER_HEIGHT, scene.bottomPanel.offsetMin.y);
 
 		// A banner network that stops being ready is replaced on the next frames.
-		StandInAdNetwork.Latest["Admob"].notReady = true;
+		StandInAdNetwork.Latest["UnityAds"].notReady = true;
 		EngineHost.Step(0.1f);
-		Assert.Contains("AdDone {result=Finished, placement=Banner, flow=PlaySlime, network=Admob}", Log);
+		Assert.Contains("AdDone {result=Finished, placement=Banner, flow=PlaySlime, network=UnityAds}", Log);
 		EngineHost.Step(0.1f);
-		Assert.Equal("UnityAds", LastNetwork(Log));
+		Assert.Equal("Admob", LastNetwork(Log));
 		Assert.Equal(StandInAdNetwork.BANNER_HEIGHT, AdManager.BannerHeight);
 
 		scene.ads.Hide();
 		Assert.Equal(0, AdManager.BannerHeight);
 		Assert.Equal(bottom, scene.bottomPanel.offsetMin.y);
-		Assert.Contains("AdDone {result=Finished, placement=Banner, flow=PlaySlime, network=UnityAds}", Log);
+		Assert.Contains("AdDone {result=Finished, placement=Banner, flow=PlaySlime, network=Admob}", Log);
 	}
 
 	[Fact]
@@ -246,7 +247,7 @@ public class AdTests : GameTest
 		GameUtils.SetPrefsDate("AdRewardedLastTime", DateTime.UtcNow.AddMinutes(-9));
 		Assert.False(scene.ads.IsAvailable(AdFlow.GetEnergyBackup));
 		GameUtils.SetPrefsDate("AdRewardedLastTime", DateTime.UtcNow.AddMinutes(-11));
-		StandInAdNetwork.Latest["Admob"].result = ShowResult.Failed;
+		StandInAdNetwork.Latest["UnityAds"].result = ShowResult.Failed;
 		Assert.True(scene.ads.ShowIfAvailable(AdFlow.GetEnergyBackup, () => ok++));
 		Assert.InRange((DateTime.UtcNow - GameUtils.GetPrefsDate("AdRewardedLastTime", DateTime.MinValue)).TotalMinutes, 0.9, 1.1);
 		Frames(StandInAdNetwork.AD_SECONDS + 0.2f);
