@@ -200,6 +200,10 @@ public class AlbumCard : MonoBehaviour, IPointerDownHandler, IPointerExitHandler
 		GameUtils.Enable(AssetImageCG, true);
 		GameUtils.Enable(ColorBottleCG, false);
 		AssetImage.sprite = coinIcon;
+		// Clears what a locked element left on a reused card.
+		cardOutlineShadow.enabled = true;
+		AssetImage.color = Color.white;
+		GameUtils.Enable(CardOverlay, false);
 		Show();
 	}
 	
