@@ -72,9 +72,8 @@ public class MaterialData
     }
     public Material GetMaterial()
     {
-        // A material built from null leaves name null, not empty, so this check only catches a
-        // material whose cleaned name is empty.
-        if (name == string.Empty)
+        // A material saved from null, or with an empty cleaned name, has nothing to load.
+        if (string.IsNullOrEmpty(name))
             return null;
         string resPath = SlimeStorage.MATERIAL_PATH + name;
         Material mat = Resources.Load<Material>(resPath);
