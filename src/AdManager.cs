@@ -222,8 +222,7 @@ public class AdManager : MonoBehaviour {
 	}
 
 	public void InitAds(){
-		// Measured in hours despite the name; the comparisons against 8 and below use this value.
-		double minutesFirstRun = (DateTime.UtcNow - Slimer.Instance.firstRunTime).TotalHours;
+		double hoursSinceFirstRun = (DateTime.UtcNow - Slimer.Instance.firstRunTime).TotalHours;
 
 		ReadMaxAndFixCounter (ref AD_CREATE_COUNTER_MAX, 3, "AD_CREATE_COUNTER_MAX", AD_CREATE_COUNTER_KEYNAME);
 		ReadMaxAndFixCounter (ref AD_CHANGE_COUNTER_MAX, 5, "AD_CHANGE_COUNTER_MAX", AD_CHANGE_COUNTER_KEYNAME);
@@ -247,21 +246,20 @@ public class AdManager : MonoBehaviour {
 		AD_DELAY_MINUTES = 1.3f;
 		AD_INITIAL_DELAY_MINUTES = 0.33333334f;
 
-		if (minutesFirstRun > 8) {
+		if (hoursSinceFirstRun > 8) {
 			AD_CREATES_BEFORE_FIRST_AD = 1;
 			AD_CHANGES_BEFORE_FIRST_AD = 1;
 			AD_INITIAL_DELAY_MINUTES = 0;
 		}
 
-		// Also in hours despite the name.
-		double minSinceLastSesion = (DateTime.UtcNow.Subtract (GameUtils.GetPrefsDate ("lastSessionTime", DateTime.UtcNow)).TotalHours);
+		double hoursSinceLastSession = (DateTime.UtcNow.Subtract (GameUtils.GetPrefsDate ("lastSessionTime", DateTime.UtcNow)).TotalHours);
 
 		// Initialize counter of create / change (if missing):
-		if (!PlayerPrefs.HasKey (AD_CREATE_COUNTER_KEYNAME) || minSinceLastSesion > 4) {
+		if (!PlayerPrefs.HasKey (AD_CREATE_COUNTER_KEYNAME) || hoursSinceLastSession > 4) {
 			// Counters start at max minus the "before first ad" value, so the first ad comes that
 			// many steps in. Example: create max 3 and 2 before first ad gives a start of 1, and
 			// the ad is due on the second create. They reset when missing or after a gap of more
-			// than 4 since the last session.
+			// than 4 hours since the last session.
 			PlayerPrefs.SetInt (AD_CREATE_COUNTER_KEYNAME, AD_CREATE_COUNTER_MAX - AD_CREATES_BEFORE_FIRST_AD);
 			PlayerPrefs.SetInt (AD_CHANGE_COUNTER_KEYNAME, AD_CHANGE_COUNTER_MAX - AD_CHANGES_BEFORE_FIRST_AD);
 			PlayerPrefs.SetInt (AD_FUN_COUNTER_KEYNAME, AD_FUN_COUNTER_MAX - AD_FUN_BEFORE_FIRST_AD);
