@@ -605,6 +605,6 @@ public class AdManager : MonoBehaviour {
 
 
 	public void DebugMessage(string message) {
-		GetComponent<Slimer>().ShowNotification(message, false, (Image)null, 0.5f);
+		GetComponent<Slimer>().ShowNotification(message, false, null, 0.5f);
 	}
 }

@@ -46,7 +46,7 @@ public class LowerByTransformHeight : MonoBehaviour
         rt.offsetMax = origOffsetMax;
         // Relies on the enum's numeric order: any mode at or above infoVisibleMode shows the
         // banner.
-        if ((int) Economics.EconomicsMode >= (int) infoVisibleMode)
+        if (Economics.EconomicsMode >= infoVisibleMode)
         {
             if (DontChangeIfInfo) { return; }
             LowerByInfo(rt, IsAnchorTop(rt.anchorMax), IsAnchorTop(rt.anchorMin));
