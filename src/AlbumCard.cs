@@ -235,10 +235,8 @@ public class AlbumCard : MonoBehaviour, IPointerDownHandler, IPointerExitHandler
 		createElement = element;
 		
 
-		var label = element.buttonLabel;
-
 		// Labels may span lines; the card shows them on one line.
-		AssetName.text = label.Replace(Environment.NewLine, " ");
+		AssetName.text = element.buttonLabel.Replace(Environment.NewLine, " ");
 
 		if (createElement.Type == CreateElement.ElemType.proto || createElement.Type == CreateElement.ElemType.child)
 		{

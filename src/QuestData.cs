@@ -87,9 +87,7 @@ public class QuestData : MonoBehaviour
         {
             if (String.IsNullOrEmpty(cd.uuid) || usedUuids.Contains(cd.uuid))
             {
-                Guid uuid = Guid.NewGuid();
-                byte[] bytes = uuid.ToByteArray();
-                cd.uuid = GameUtils.Base64UriSafeEncode(bytes);
+                cd.uuid = GameUtils.Base64UriSafeEncode(Guid.NewGuid().ToByteArray());
             }
             usedUuids.Add(cd.uuid);
         }

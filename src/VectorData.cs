@@ -27,7 +27,6 @@ public class VectorData
     /// </summary>
     public void AddConstraint(int i, float restDistance, float strength)
     {
-        var constraint = new Constraint(i, restDistance, strength);
-        this.constraints.Add(constraint);
+        constraints.Add(new Constraint(i, restDistance, strength));
     }
 }
